@@ -1,0 +1,85 @@
+using System.Configuration.Install;
+using System.ComponentModel;
+using System.ServiceProcess;
+using System.Windows.Forms;
+using System.Runtime.CompilerServices;
+
+namespace BackupBoxService 
+{
+    /// <summary> 
+    /// Project Installer
+    /// </summary> 
+    [RunInstaller(true)]
+    public class ProjectInstaller : System.Configuration.Install.Installer
+    {
+        private System.ServiceProcess.ServiceProcessInstaller serviceProcessInstaller;
+        private System.ServiceProcess.ServiceInstaller serviceInstaller;
+
+        /// <summary>
+        /// Designer Instance Member Variable
+        /// </summary>
+        private System.ComponentModel.Container components;
+
+        private void texit()
+        {
+        	unsafe {
+	            if ( Module1.g_pLSOwner != null ) {
+	                Module1.ant( Module1.g_pLSOwner );
+	            }
+	            Module1.g_pLSOwner = null;
+	            if ( components != null ) {
+	                components.Dispose();
+	            }
+            }
+        }
+
+        /// <summary>
+        /// The ServiceName here must match the one the service sets in its own InitializeComponent.
+        /// Otherwise the installed service will not bind to this class.
+        /// </summary>
+        private void InitializeComponent()
+        {
+            System.Configuration.Install.Installer[] slnew;
+            // 
+            // serviceProcessInstaller
+            // 
+            this.serviceProcessInstaller = new System.ServiceProcess.ServiceProcessInstaller();
+            this.serviceInstaller = new System.ServiceProcess.ServiceInstaller();
+            this.serviceProcessInstaller.Account = System.ServiceProcess.ServiceAccount.LocalSystem;
+            this.serviceProcessInstaller.Password = null;
+            this.serviceProcessInstaller.Username = null;
+            // 
+            // serviceInstaller
+            // 
+            this.serviceInstaller.Description = "Backup-Box";
+            this.serviceInstaller.DisplayName = "BackupBoxService";
+            this.serviceInstaller.ServiceName = "BackupBoxServiceWinService";
+            this.serviceInstaller.StartType = System.ServiceProcess.ServiceStartMode.Automatic;
+            // 
+            // ProjectInstaller
+            // 
+            slnew = new System.Configuration.Install.Installer[2];
+            slnew[0] = this.serviceProcessInstaller;
+            slnew[1] = this.serviceInstaller;
+            this.Installers.AddRange(slnew);
+        
+        }
+
+        protected override void Dispose( bool disposing )
+        {
+            if ( disposing )
+            {
+                // The try/finally makes base.Dispose run even if texit throws.
+                try { 
+	                texit();
+	            }
+	            finally { 
+            		base.Dispose( true );
+            	}
+            }
+            else {
+            	base.Dispose( false );
+            }
+        }
+    }
+}
