@@ -20,6 +20,11 @@ namespace BackupBoxService
         /// </summary>
         private System.ComponentModel.Container components;
 
+        public ProjectInstaller()
+        {
+            InitializeComponent();
+        }
+
         private void texit()
         {
         	unsafe {
