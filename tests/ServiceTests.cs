@@ -31,13 +31,12 @@ public unsafe class ServiceTests
     }
 
     [Fact]
-    public void StopDuringTheFirstWaitEndsTheWorkerOnceTheWaitRunsOut()
+    public void StopDuringTheFirstWaitEndsTheWorkerAtOnce()
     {
         var service = new TestService();
         var worker = service.Start();
         service.SendStop();
-        Assert.False(worker.Join(9000));
-        Assert.True(worker.Join(2000));
+        Assert.True(worker.Join(1000));
     }
 
     [Fact]

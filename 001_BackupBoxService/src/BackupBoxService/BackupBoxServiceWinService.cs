@@ -45,6 +45,7 @@ namespace BackupBoxService
             if (Module1.g_sbSerRun) {
                 Module1.g_sbSerRun = false;
             }
+            m_shutdownEvent.Set();
         }
 
         /// <summary> 
