@@ -1,7 +1,3 @@
-using System;
-using System.Runtime.InteropServices;
-using System.Threading;
-
 /// <summary>
 /// The global routines and globals that the service and std call by this name.
 /// </summary>
@@ -16,16 +12,6 @@ internal static unsafe class Module1
     /// The service-run flag: OnStop clears it on one thread, the worker reads it on another.
     /// </summary>
     public static volatile bool g_sbSerRun = true;
-
-    public static void ant(void* p)
-    {
-        Marshal.FreeHGlobal((IntPtr)p);
-    }
-
-    public static void ami(uint milliseconds)
-    {
-        Thread.Sleep((int)milliseconds);
-    }
 
     /// <summary>
     /// Stores target in the pointer-sized cell at source.

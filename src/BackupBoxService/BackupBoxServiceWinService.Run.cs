@@ -1,4 +1,5 @@
 using System.ServiceProcess;
+using System.Threading;
 
 namespace BackupBoxService
 {
@@ -21,7 +22,7 @@ namespace BackupBoxService
         protected void DoRunSer(bool flag1, bool flag2)
         {
             while (Module1.g_sbSerRun) {
-                Module1.ami(500U);
+                Thread.Sleep(500);
             }
         }
     }

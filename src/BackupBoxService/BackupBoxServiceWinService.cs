@@ -1,4 +1,6 @@
+using System;
 using System.Runtime.CompilerServices;
+using System.Runtime.InteropServices;
 using System.ComponentModel;
 using System.ServiceProcess;
 using System.Threading;
@@ -22,7 +24,7 @@ namespace BackupBoxService
         {
         	unsafe {
 	            if ( Module1.g_pLSOwner != null ) {
-	                Module1.ant( Module1.g_pLSOwner );
+	                Marshal.FreeHGlobal( (IntPtr)Module1.g_pLSOwner );
 	            }
 	            Module1.g_pLSOwner = null;
 	            if ( components != null ) {
@@ -113,7 +115,7 @@ namespace BackupBoxService
                     break;
                 }
                 // Reached only after DoRunSer threw, just before the retry.
-                Module1.ami(500U);
+                Thread.Sleep(500);
             }
         }
 

@@ -1,8 +1,10 @@
+using System;
 using System.Configuration.Install;
 using System.ComponentModel;
 using System.ServiceProcess;
 using System.Windows.Forms;
 using System.Runtime.CompilerServices;
+using System.Runtime.InteropServices;
 
 namespace BackupBoxService 
 {
@@ -29,7 +31,7 @@ namespace BackupBoxService
         {
         	unsafe {
 	            if ( Module1.g_pLSOwner != null ) {
-	                Module1.ant( Module1.g_pLSOwner );
+	                Marshal.FreeHGlobal( (IntPtr)Module1.g_pLSOwner );
 	            }
 	            Module1.g_pLSOwner = null;
 	            if ( components != null ) {
