@@ -20,7 +20,7 @@ namespace BackupBoxService
         /// <summary>
         /// Releases g_pLSOwner if set and clears it, then disposes the designer components.
         /// </summary>
-        private void texit()
+        private void ReleaseResources()
         {
         	unsafe {
 	            if ( Module1.g_pLSOwner != null ) {
@@ -66,9 +66,9 @@ namespace BackupBoxService
         {
             if ( disposing )
             {
-                // The try/finally makes base.Dispose run even if texit throws.
+                // The try/finally makes base.Dispose run even if ReleaseResources throws.
                 try { 
-	                texit();
+	                ReleaseResources();
 	            }
 	            finally { 
             		base.Dispose( true );

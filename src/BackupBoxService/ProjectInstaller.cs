@@ -27,7 +27,7 @@ namespace BackupBoxService
             InitializeComponent();
         }
 
-        private void texit()
+        private void ReleaseResources()
         {
         	unsafe {
 	            if ( Module1.g_pLSOwner != null ) {
@@ -76,9 +76,9 @@ namespace BackupBoxService
         {
             if ( disposing )
             {
-                // The try/finally makes base.Dispose run even if texit throws.
+                // The try/finally makes base.Dispose run even if ReleaseResources throws.
                 try { 
-	                texit();
+	                ReleaseResources();
 	            }
 	            finally { 
             		base.Dispose( true );
