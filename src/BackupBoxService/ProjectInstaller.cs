@@ -46,7 +46,6 @@ namespace BackupBoxService
         /// </summary>
         private void InitializeComponent()
         {
-            System.Configuration.Install.Installer[] slnew;
             // 
             // serviceProcessInstaller
             // 
@@ -65,10 +64,9 @@ namespace BackupBoxService
             // 
             // ProjectInstaller
             // 
-            slnew = new System.Configuration.Install.Installer[2];
-            slnew[0] = this.serviceProcessInstaller;
-            slnew[1] = this.serviceInstaller;
-            this.Installers.AddRange(slnew);
+            this.Installers.AddRange(new System.Configuration.Install.Installer[] {
+                this.serviceProcessInstaller,
+                this.serviceInstaller});
         
         }
 
