@@ -111,7 +111,7 @@ namespace BackupBoxService
                     // DoRunSer again at once, without the 10 s wait.
                     retryFlg = true;
                 }
-                if ( (exitFlg == true) ) {
+                if (exitFlg == true) {
                     break;
                 }
                 // Reached only after DoRunSer threw, just before the retry.
